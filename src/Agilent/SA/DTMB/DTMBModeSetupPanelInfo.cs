@@ -26,6 +26,7 @@ namespace Agilent.SA.DTMB
 
 			// Initializes non-base softkeys.
 			base.InitializeComponent();
+			RestoreModeDefaultsButton.Click += new EventHandler(OnRestoreModeDefaults_Button);
 
             HelpContext = 30851;
             ResourceManager res_mgr = new ResourceManager(typeof(DTMBModeSetupPanelInfo));
@@ -39,7 +40,7 @@ namespace Agilent.SA.DTMB
 			// 
 			this.m_RadioBW.ButtonStyle = OneOfNBranchStyle.Label;
 			this.m_RadioBW.LabelText1 = res_mgr.GetString("RadioBWLabelText1");
-			((Agilent.SA.Application.IBranchInfo)(this.m_RadioBW)).BranchContext = new SoftPanelActivationInfo(typeof(Agilent.SA.Application.RadioBWPanelInfo));
+			((Agilent.SA.Application.IBranchInfo)(this.m_RadioBW)).BranchContext = new SoftPanelActivationInfo(typeof(Agilent.SA.DTMB.RadioBWPanelInfo));
 			this.m_RadioBW.SelectedDataParameter = _dataDictionary.SafeGet<IEnumParameter>("Radio BW");
 			((Agilent.SA.Application.ISoftKeyInfo)(this.m_RadioBW)).Position = 0;
 			((Agilent.SA.Application.ISoftKeyInfo)(this.m_RadioBW)).HelpContext = 30852;

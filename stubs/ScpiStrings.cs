@@ -1,0 +1,89 @@
+// Stand-in of the X-Series signal analyzer platform: the SCPI headers of the states that the
+// modes share, each constant the header it names. Written from the names; not the maker's code.
+namespace Agilent.SA.Instrument.Shared
+{
+	public static class ScpiStrings
+	{
+		public const string SensFreqCent = "[:SENSe]:FREQuency:CENTer";
+		public const string SensFreqCentStep = "[:SENSe]:FREQuency:CENTer:STEP[:INCRement]";
+		public const string SensFreqCentStepAuto = "[:SENSe]:FREQuency:CENTer:STEP:AUTO";
+		public const string SensPowRfAtt = "[:SENSe]:POWer[:RF]:ATTenuation";
+		public const string SensPowRfAttAuto = "[:SENSe]:POWer[:RF]:ATTenuation:AUTO";
+		public const string SensPowRfAttStep = "[:SENSe]:POWer[:RF]:ATTenuation:STEP[:INCRement]";
+		public const string SensPowRfEatt = "[:SENSe]:POWer[:RF]:EATTenuation";
+		public const string SensPowRfEattStat = "[:SENSe]:POWer[:RF]:EATTenuation:STATe";
+		public const string SensPowRfGainBand = "[:SENSe]:POWer[:RF]:GAIN:BAND";
+		public const string SensPowRfGainStat = "[:SENSe]:POWer[:RF]:GAIN[:STATe]";
+		public const string SensPowRfPadj = "[:SENSe]:POWer[:RF]:PADJust";
+		public const string SensPowRfPcen = "[:SENSe]:POWer[:RF]:PCENter";
+		public const string SensPowRfRangAuto = "[:SENSe]:POWer[:RF]:RANGe:AUTO";
+		public const string SensPowRfRangOptAtt = "[:SENSe]:POWer[:RF]:RANGe:OPTimize:ATTenuation";
+		public const string SensPowRfRange = "[:SENSe]:POWer[:RF]:RANGe";
+		public const string SensPowRfRangeMixOffset = "[:SENSe]:POWer[:RF]:RANGe:MIXer:OFFSet";
+		public const string SensVoltIqIRangLev = "[:SENSe]:VOLTage:IQ:I:RANGe[:LEVel]";
+		public const string SensVoltIqMirr = "[:SENSe]:VOLTage:IQ:MIRRored";
+		public const string SensVoltIqQRangLev = "[:SENSe]:VOLTage:IQ:Q:RANGe[:LEVel]";
+		public const string SensVoltIqRangAuto = "[:SENSe]:VOLTage:IQ:RANGe:AUTO";
+		public const string ServPowFeGain = ":SERVice:POWer:FEGain";
+		public const string ServPowFeGainMode = ":SERVice:POWer:FEGain:MODE";
+		public const string TrigSeqAiqmBand = ":TRIGger[:SEQuence]:AIQMag:BANDwidth";
+		public const string TrigSeqAiqmCent = ":TRIGger[:SEQuence]:AIQMag:CENTer";
+		public const string TrigSeqAiqmDel = ":TRIGger[:SEQuence]:AIQMag:DELay";
+		public const string TrigSeqAiqmDelStat = ":TRIGger[:SEQuence]:AIQMag:DELay:STATe";
+		public const string TrigSeqAiqmLev = ":TRIGger[:SEQuence]:AIQMag:LEVel";
+		public const string TrigSeqAiqmSlop = ":TRIGger[:SEQuence]:AIQMag:SLOPe";
+		public const string TrigSeqAtrStat = ":TRIGger[:SEQuence]:ATRigger:STATe";
+		public const string TrigSeqAtrTime = ":TRIGger[:SEQuence]:ATRigger";
+		public const string TrigSeqExtDel = ":TRIGger[:SEQuence]:EXTernal:DELay";
+		public const string TrigSeqExtDelComp = ":TRIGger[:SEQuence]:EXTernal:DELay:COMPensation";
+		public const string TrigSeqExtDelStat = ":TRIGger[:SEQuence]:EXTernal:DELay:STATe";
+		public const string TrigSeqExtLev = ":TRIGger[:SEQuence]:EXTernal:LEVel";
+		public const string TrigSeqExtSlop = ":TRIGger[:SEQuence]:EXTernal:SLOPe";
+		public const string TrigSeqFramAdj = ":TRIGger[:SEQuence]:FRAMe:ADJust";
+		public const string TrigSeqFramDel = ":TRIGger[:SEQuence]:FRAMe:DELay";
+		public const string TrigSeqFramDelStat = ":TRIGger[:SEQuence]:FRAMe:DELay:STATe";
+		public const string TrigSeqFramOffs = ":TRIGger[:SEQuence]:FRAMe:OFFSet";
+		public const string TrigSeqFramOffsDispRes = ":TRIGger[:SEQuence]:FRAMe:OFFSet:DISPlay:RESet";
+		public const string TrigSeqFramPer = ":TRIGger[:SEQuence]:FRAMe:PERiod";
+		public const string TrigSeqFramSync = ":TRIGger[:SEQuence]:FRAMe:SYNC";
+		public const string TrigSeqFramSyncHold = ":TRIGger[:SEQuence]:FRAMe:SYNC:HOLDoff";
+		public const string TrigSeqFramSyncHoldStat = ":TRIGger[:SEQuence]:FRAMe:SYNC:HOLDoff:STATe";
+		public const string TrigSeqHold = ":TRIGger[:SEQuence]:HOLDoff";
+		public const string TrigSeqHoldStat = ":TRIGger[:SEQuence]:HOLDoff:STATe";
+		public const string TrigSeqIdemDel = ":TRIGger[:SEQuence]:IDEMod:DELay";
+		public const string TrigSeqIdemDelStat = ":TRIGger[:SEQuence]:IDEMod:DELay:STATe";
+		public const string TrigSeqIdemLev = ":TRIGger[:SEQuence]:IDEMod:LEVel";
+		public const string TrigSeqIdemSlop = ":TRIGger[:SEQuence]:IDEMod:SLOPe";
+		public const string TrigSeqIinpDel = ":TRIGger[:SEQuence]:IINPut:DELay";
+		public const string TrigSeqIinpDelStat = ":TRIGger[:SEQuence]:IINPut:DELay:STATe";
+		public const string TrigSeqIinpLev = ":TRIGger[:SEQuence]:IINPut:LEVel";
+		public const string TrigSeqIinpSlop = ":TRIGger[:SEQuence]:IINPut:SLOPe";
+		public const string TrigSeqIqmDel = ":TRIGger[:SEQuence]:IQMag:DELay";
+		public const string TrigSeqIqmDelStat = ":TRIGger[:SEQuence]:IQMag:DELay:STATe";
+		public const string TrigSeqIqmLev = ":TRIGger[:SEQuence]:IQMag:LEVel";
+		public const string TrigSeqIqmSlop = ":TRIGger[:SEQuence]:IQMag:SLOPe";
+		public const string TrigSeqLineDel = ":TRIGger[:SEQuence]:LINE:DELay";
+		public const string TrigSeqLineDelStat = ":TRIGger[:SEQuence]:LINE:DELay:STATe";
+		public const string TrigSeqLineSlop = ":TRIGger[:SEQuence]:LINE:SLOPe";
+		public const string TrigSeqQdemDel = ":TRIGger[:SEQuence]:QDEMod:DELay";
+		public const string TrigSeqQdemDelStat = ":TRIGger[:SEQuence]:QDEMod:DELay:STATe";
+		public const string TrigSeqQdemLev = ":TRIGger[:SEQuence]:QDEMod:LEVel";
+		public const string TrigSeqQdemSlop = ":TRIGger[:SEQuence]:QDEMod:SLOPe";
+		public const string TrigSeqQinpDel = ":TRIGger[:SEQuence]:QINPut:DELay";
+		public const string TrigSeqQinpDelStat = ":TRIGger[:SEQuence]:QINPut:DELay:STATe";
+		public const string TrigSeqQinpLev = ":TRIGger[:SEQuence]:QINPut:LEVel";
+		public const string TrigSeqQinpSlop = ":TRIGger[:SEQuence]:QINPut:SLOPe";
+		public const string TrigSeqRfbDel = ":TRIGger[:SEQuence]:RFBurst:DELay";
+		public const string TrigSeqRfbDelComp = ":TRIGger[:SEQuence]:RFBurst:DELay:COMPensation";
+		public const string TrigSeqRfbDelStat = ":TRIGger[:SEQuence]:RFBurst:DELay:STATe";
+		public const string TrigSeqRfbFselStat = ":TRIGger[:SEQuence]:RFBurst:FSELective[:STATe]";
+		public const string TrigSeqRfbLevAbs = ":TRIGger[:SEQuence]:RFBurst:LEVel:ABSolute";
+		public const string TrigSeqRfbLevRel = ":TRIGger[:SEQuence]:RFBurst:LEVel:RELative";
+		public const string TrigSeqRfbLevType = ":TRIGger[:SEQuence]:RFBurst:LEVel:TYPE";
+		public const string TrigSeqRfbSlop = ":TRIGger[:SEQuence]:RFBurst:SLOPe";
+		public const string TrigSeqVidDel = ":TRIGger[:SEQuence]:VIDeo:DELay";
+		public const string TrigSeqVidDelStat = ":TRIGger[:SEQuence]:VIDeo:DELay:STATe";
+		public const string TrigSeqVidLev = ":TRIGger[:SEQuence]:VIDeo:LEVel";
+		public const string TrigSeqVidSlop = ":TRIGger[:SEQuence]:VIDeo:SLOPe";
+	}
+}
