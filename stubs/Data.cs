@@ -28,7 +28,6 @@ namespace Keysight.SA.Data.Parameters
 		bool Enabled { get; set; }
 		string DisabledErrorMessage { get; set; }
 		SaveRecallTypes SaveRecallType { get; set; }
-		object CurrentValue { get; }
 		void Preset();
 		/// <summary>Sets the value from SCPI text; throws FormatException when the text names no value.</summary>
 		void Parse(string text);
@@ -43,7 +42,6 @@ namespace Keysight.SA.Data.Parameters
 		public SaveRecallTypes SaveRecallType { get; set; }
 		public virtual T Value { get; set; }
 		public T DefaultValue { get; set; }
-		public object CurrentValue { get { return Value; } }
 
 		public void Preset()
 		{
