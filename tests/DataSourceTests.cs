@@ -61,7 +61,7 @@ namespace DTMB.Tests
 		[Fact]
 		public void RefusedCommandsAnswerAnErrorAndChangeNothing()
 		{
-			using (Instrument instrument = new Instrument())
+			using (Instrument instrument = new Instrument("PST"))
 			{
 				Assert.Equal("-224,\"Illegal parameter value\"", instrument.Scpi(":FEED:DATA BOGUS"));
 				Assert.Equal("-113,\"Undefined header\"", instrument.Scpi(":FEED:DATUM CAPTUREBUFFER"));

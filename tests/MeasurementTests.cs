@@ -21,6 +21,7 @@ namespace DTMB.Tests
 			{
 				IEnumParameter dataSource = instrument.Parameter<IEnumParameter>("DataSource");
 				IBooleanParameter climitsFail = instrument.Parameter<IBooleanParameter>("Calculate Climits Fail");
+				Assert.False(dataSource.Enabled);
 
 				instrument.Press("Meas", "PST");
 				Assert.Equal("PST", instrument.App.CurrentMeasurement.Name);

@@ -123,6 +123,7 @@ namespace Agilent.SA.DTMB
 			// update for the overall application capability CR IQ session start
 
 			this.MeasurementSwappedEvent += this.MeasurementSwitched;
+			MeasurementSwitched(this, EventArgs.Empty);
         }
 
 		private void AddAcpr(string appVer)
