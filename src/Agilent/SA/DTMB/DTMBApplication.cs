@@ -106,7 +106,7 @@ namespace Agilent.SA.DTMB
 			AddWaveform(appVer);
 			SetDefaultOrSelectedMeasurement(m_spectrumMeasurement, measName);
 
-			m_data = ((IDataContainer)this).DataDictionary;  // m_data avoids code change by copy
+			m_data = DataDictionary;  // m_data avoids code change by copy
 
 			Keysight.SA.Data.DataCollector.Collect(m_calcClimitsFail, this, false, ScpiExtender);
 
@@ -322,7 +322,7 @@ namespace Agilent.SA.DTMB
 		private void GetPlatformInformation()
 		{
 			ISystemDataService service = InstrumentServiceProvider.GetService<ISystemDataService>();
-			Hashtable platformDB = (Hashtable)service.DataDictionary.SafeGet<Hashtable>("PlatformDatabase");
+			Hashtable platformDB = service.DataDictionary.SafeGet<Hashtable>("PlatformDatabase");
 
 			// A) Modify the global platform hashtable from SystemDataService to be used by SA.X application layer
 			m_platformDB = (Hashtable)platformDB.Clone();

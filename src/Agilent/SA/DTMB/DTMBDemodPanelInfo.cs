@@ -115,7 +115,7 @@ namespace Agilent.SA.DTMB
 
         void OnActiveContext(object sender, EventArgs e)
         {
-            if (((IEnumParameter)m_data.SafeGet<IEnumParameter>("Mode")).Value.Equals(DTMBModeParamStateFactory.enumMode.CARR3780))
+            if (m_data.SafeGet<IEnumParameter>("Mode").Value.Equals(DTMBModeParamStateFactory.enumMode.CARR3780))
             {
                 m_PilotInsertionFlag.Enabled = false;
             }

@@ -40,11 +40,11 @@ namespace Agilent.SA.DTMB
             this.HelpContext = 30857;
 
             // Create soft keys
-            m_QAM4NR = (IOneOfNSelectionSoftKeyInfo)Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_QAM4NR);
-            m_QAM4 = (IOneOfNSelectionSoftKeyInfo)Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_QAM4);
-            m_QAM16 = (IOneOfNSelectionSoftKeyInfo)Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_QAM16);
-            m_QAM32 = (IOneOfNSelectionSoftKeyInfo)Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_QAM32);
-            m_QAM64 = (IOneOfNSelectionSoftKeyInfo)Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_QAM64);
+            m_QAM4NR = Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_QAM4NR);
+            m_QAM4 = Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_QAM4);
+            m_QAM16 = Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_QAM16);
+            m_QAM32 = Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_QAM32);
+            m_QAM64 = Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_QAM64);
 
 			// Initialize soft keys
             m_QAM4NR.ButtonStyle = Agilent.SA.AppCommon.ImmediateActionStyle.NormalAction;

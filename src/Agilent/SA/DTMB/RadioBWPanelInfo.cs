@@ -34,8 +34,8 @@ namespace Agilent.SA.DTMB
             this.HelpContext = 30852;
 			
 			// Create soft keys
-			m_BW6 = (IOneOfNSelectionSoftKeyInfo)Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_BW6);
-            m_BW8 = (IOneOfNSelectionSoftKeyInfo)Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_BW8);
+			m_BW6 = Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_BW6);
+            m_BW8 = Agilent.SA.Application.SoftKeyInfoFactory.CreateInstance(m_BW8);
 
             m_BW6.ButtonStyle = Agilent.SA.AppCommon.ImmediateActionStyle.NormalAction;
             m_BW6.LabelText1 = resmgrThis.GetString("BW6MHzLabelText1");
