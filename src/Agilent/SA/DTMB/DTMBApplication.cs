@@ -51,7 +51,7 @@ namespace Agilent.SA.DTMB
 		private const double _TriggerDelayMin = -0.15;
 		private const double _TriggerDelayMax = 0.5;
 		private const double _TriggerDelayDef = 1e-06;
-		private DVBCommonStateFactory m_ChanNumScipUI;
+		private DVBCommonStateFactory m_ChanNumScpiUI;
 		protected ITimeParameter m_periodicTimerOffsetMUISave;
 		private IEnumParameter m_extGainValueSelect;
 		private IEnumParameter m_optAttenMinClip;
@@ -60,7 +60,7 @@ namespace Agilent.SA.DTMB
 		private Measurements.Ccdf.DTMBCcdf m_ccdfMeasurement;
 		private Measurements.MonitorSpectrum.DTMBMonitorSpectrum m_spectrumMeasurement;
 		private Measurements.DTMBEvmMeasurement.DTMBEvmMeasurement m_EvmMeasurement;
-		private Measurements.Waveform.DTMBWaveform m_waveformMeasurment;
+		private Measurements.Waveform.DTMBWaveform m_waveformMeasurement;
 		private Measurements.ChannelPower.DTMBChpMeasurement m_chpMeasurement;
 		private Measurements.Sem.DTMBSem m_semMeasurement;
 		private IOnOffParameter m_noiseFloorExtension;
@@ -171,9 +171,9 @@ namespace Agilent.SA.DTMB
 		}
 		private void AddWaveform(string appVer)
 		{
-			m_waveformMeasurment = new Measurements.Waveform.DTMBWaveform(this, CreateWaveformMeasConfig());
-			m_waveformMeasurment.ConstructRelationWithMac("DTMB." + appVer);
-			AddMeasurement(m_waveformMeasurment);
+			m_waveformMeasurement = new Measurements.Waveform.DTMBWaveform(this, CreateWaveformMeasConfig());
+			m_waveformMeasurement.ConstructRelationWithMac("DTMB." + appVer);
+			AddMeasurement(m_waveformMeasurement);
 		}
 		
 		private MeasConfig CreateMeasConfig()
@@ -311,7 +311,7 @@ namespace Agilent.SA.DTMB
 			{
 				factoryManager.Add(new DTMBModeParamStateFactory(m_data), true);
 			}
-            m_ChanNumScipUI = new DVBCommonStateFactory(DataDictionary);
+            m_ChanNumScpiUI = new DVBCommonStateFactory(DataDictionary);
         }
 
         private void InitializeEvents()
@@ -382,26 +382,26 @@ namespace Agilent.SA.DTMB
 
             ConnectSpidermanExportImport();
 
-            m_ChanNumScipUI.ConnectSpidermanStandard(theTree);
+            m_ChanNumScpiUI.ConnectSpidermanStandard(theTree);
         }
 
         protected override void DoStart()
         {
-			var ExtGainSelect = DataDictionary.SafeGet<IRelativeAmplitudeParameter>("ExtGainPreampDb");
-			if (ExtGainSelect != null)
+			var extGainPreampDb = DataDictionary.SafeGet<IRelativeAmplitudeParameter>("ExtGainPreampDb");
+			if (extGainPreampDb != null)
 			{
-				ExtGainSelect.Enabled = true;
+				extGainPreampDb.Enabled = true;
 			}
-            var ExtPreDb = DataDictionary.SafeGet<IRelativeAmplitudeParameter>("ExtGainMsDb");
-			if (ExtPreDb != null)
+            var extGainMsDb = DataDictionary.SafeGet<IRelativeAmplitudeParameter>("ExtGainMsDb");
+			if (extGainMsDb != null)
 			{
-				ExtPreDb.Enabled = false;
+				extGainMsDb.Enabled = false;
 			}
 
-            var ExtPreBtsRelAmpDb = DataDictionary.SafeGet<IRelativeAmplitudeParameter>("ExtGainBtsDb");
-			if (ExtPreBtsRelAmpDb != null)
+            var extGainBtsDb = DataDictionary.SafeGet<IRelativeAmplitudeParameter>("ExtGainBtsDb");
+			if (extGainBtsDb != null)
 			{
-				ExtPreBtsRelAmpDb.Enabled = false;
+				extGainBtsDb.Enabled = false;
 			}
             var extGainEnum = DataDictionary.SafeGet<IEnumParameter>("ExtGainEnum");
 			if (extGainEnum != null)
@@ -445,7 +445,7 @@ namespace Agilent.SA.DTMB
             _sharingTable.Add("DVB Pal-D/K Table", new SharingInfo("[:SENSe]:FREQuency:CHANnel:TABLe:DPAL[:SELect]"));
 
 			#endregion
-            #region 24 Triggers
+            #region Triggers
 
 			// Video Trigger settings
 			_sharingTable.Add("Video Trigger Level", new SharingInfo(ScpiStrings.TrigSeqVidLev));
@@ -599,12 +599,12 @@ namespace Agilent.SA.DTMB
                 var strData = new StringDataElement(string.Empty);
                 var strParameter = new Keysight.Ccl.Api.UI.Scpi.StringParameter(strData) { IsOptional = false };
 
-                var uiAction = new CommandUIAction(new Action<string>(this.m_waveformMeasurment.DoImportFile), null, strData);
+                var uiAction = new CommandUIAction(new Action<string>(this.m_waveformMeasurement.DoImportFile), null, strData);
                 var scpiCmd = new ScpiCommand(new[] { strParameter }, uiAction);
                 var node = ApplicationTree.FindNode("MMEMory:LOAD");
                 node.AddChild(new ScpiNode("CHTable", scpiCmd, null));
 
-                uiAction = new CommandUIAction(new Action<string>(this.m_waveformMeasurment.DoExportFile), null, strData);
+                uiAction = new CommandUIAction(new Action<string>(this.m_waveformMeasurement.DoExportFile), null, strData);
                 scpiCmd = new ScpiCommand(new[] { strParameter }, uiAction);
                 node = ApplicationTree.FindNode("MMEMory:STORe");
                 node.AddChild(new ScpiNode("CHTable", scpiCmd, null));
