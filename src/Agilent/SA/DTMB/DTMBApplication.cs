@@ -589,7 +589,6 @@ namespace Agilent.SA.DTMB
                 intPreAmp.DisabledErrorMessage = ApplicationResourceHelper.GetMessage(CommonResources.SchemeItemToBeSpecified);
                 intPreAmpBand.DisabledErrorMessage = ApplicationResourceHelper.GetMessage(CommonResources.SchemeItemToBeSpecified);
             }
-            return;
 		}
 
 		private void ConnectSpidermanExportImport()

@@ -19,7 +19,7 @@ namespace Agilent.SA.DTMB
         protected IOneOfNSelectionSoftKeyInfo m_QAM64;
 
                 /// <summary>
-                /// This constructor takes the IDataDictioonary containing the IParameters that the Modulation Type panel will use
+                /// This constructor takes the IDataDictionary containing the IParameters that the Modulation Type panel will use
                 /// </summary>
                 /// <param name="data">The IDataDictionary object containing the IParameters the panel will use</param>
 

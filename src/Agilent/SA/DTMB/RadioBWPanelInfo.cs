@@ -16,7 +16,7 @@ namespace Agilent.SA.DTMB
         protected IOneOfNSelectionSoftKeyInfo m_BW8;
 
                 /// <summary>
-                /// This constructor takes the IDataDictioonary containing the IParameters that the Radio BW panel will use
+                /// This constructor takes the IDataDictionary containing the IParameters that the Radio BW panel will use
                 /// </summary>
                 /// <param name="data">The IDataDictionary object containing the IParameters the panel will use</param>
 
