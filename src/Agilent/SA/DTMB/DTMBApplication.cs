@@ -197,16 +197,12 @@ namespace Agilent.SA.DTMB
 
         protected virtual void AddDependencyInfos()
         {
-            var pusdepAmpcorTableEditorState = new PureSuperiorDepInfo(DataDictionary,
-                "AmpcorTableEditorState", false);
-            DependencyResolver.Add(pusdepAmpcorTableEditorState);
-            var correctionStateDepInfo = new CorrectionStateDepInfo(DataDictionary);
-            DependencyResolver.Add(correctionStateDepInfo);
-            var pusdepAmpcorApplyCorrections = new PureSuperiorDepInfo(DataDictionary,
-                "AmpcorApplyCorrections", false);
-            DependencyResolver.Add(pusdepAmpcorApplyCorrections);
-            var pusdepAmpcorAntennaUnit = new PureSuperiorDepInfo(DataDictionary, "AmpcorAntennaUnit", false);
-            DependencyResolver.Add(pusdepAmpcorAntennaUnit);
+            DependencyResolver.Add(new PureSuperiorDepInfo(DataDictionary,
+                "AmpcorTableEditorState", false));
+            DependencyResolver.Add(new CorrectionStateDepInfo(DataDictionary));
+            DependencyResolver.Add(new PureSuperiorDepInfo(DataDictionary,
+                "AmpcorApplyCorrections", false));
+            DependencyResolver.Add(new PureSuperiorDepInfo(DataDictionary, "AmpcorAntennaUnit", false));
             DependencyResolver.Add(new AntennaUnitDepInfo(DataDictionary));
             DependencyResolver.Add(new VideoPresetEventDepInfo(this));
             DependencyResolver.Add(new YAxisUnitAntennaDepInfo(this, DataDictionary));
